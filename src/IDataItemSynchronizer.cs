@@ -1,0 +1,10 @@
+namespace Melrotra.Sync
+{
+    /// <summary>
+    /// Runs one synchronization of the data items, with no arguments.
+    /// </summary>
+    public interface IDataItemSynchronizer
+    {
+        void Synchronize();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Melrotra.Sync
+{
+    /// <summary>
+    /// One deferred folder step, run by the post processor.
+    /// </summary>
+    public interface IPostProcessingAction
+    {
+        void Execute();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Melrotra.Sync
+{
+    /// <summary>
+    /// Collects actions for the post processor to run later.
+    /// </summary>
+    public interface IPostProcessorActionHolder
+    {
+        void AddAction(IPostProcessingAction action);
+    }
+}

@@ -1,0 +1,23 @@
+using System.Net;
+using Melrotra.Solution.DataItemContainer;
+using Melrotra.Sync.com.melrotra.sharePoint2010Lists;
+
+namespace Melrotra.Sync.SharePointSync.DefaultNetworkCredentials
+{
+    /// <summary>
+    /// Builds a Lists service client with the process's Windows credentials. Only SiteUrl is read
+    /// from the location.
+    /// </summary>
+    public class DefaultNetworkCredentialListProvider : IListProvider
+    {
+        public Lists GetSharePointList(ISharePointLocation location)
+        {
+            var listsWebService = new Lists
+                       {
+                           Url = location.SiteUrl + "/_vti_bin/lists.asmx",
+                           Credentials = CredentialCache.DefaultCredentials
+                       };
+            return listsWebService;
+        }
+    }
+}
