@@ -2,6 +2,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Melrotra.Common;
 using Melrotra.Solution;
+using Melrotra.Solution.DataItemContainer;
 using Melrotra.Solution.DataItemContainer.RootConnector;
 
 namespace Melrotra.Sync
@@ -9,7 +10,7 @@ namespace Melrotra.Sync
     /// <summary>
     /// Turns a location element into an ILocation by resolving the root connector it inherits from.
     /// </summary>
-    public class LocationCreator : ILocationCreator
+    public class LocationCreator : ILocationCreator, ILocationProvider
     {
         private readonly IRootConnectorFactory rootConnectorFactory;
 

@@ -7,6 +7,7 @@ namespace Melrotra.Sync
     using Ninject.Modules;
 
     using Melrotra.Common;
+    using Melrotra.Solution.DataItemContainer;
     using Melrotra.CustomDialog.StatusDialog;
     using Melrotra.Sync.Progress;
     using Melrotra.Sync.SolutionTransporters;
@@ -70,7 +71,7 @@ namespace Melrotra.Sync
             this.Bind<ISolutionLoader>().To<SolutionLoader>().InTransientScope();
             this.Bind<ISynchronizationNeededDecider>().To<SynchronizationNeededDecider>().InTransientScope();
             this.Bind<ISolutionFileMover>().To<SolutionFileMover>().InTransientScope();
-            this.Bind<ILocationCreator>().To<LocationCreator>().InTransientScope();
+            this.Bind<ILocationCreator, ILocationProvider>().To<LocationCreator>().InTransientScope();
             this.Bind<IInstructionCollectionFactory>().To<InstructionCollectionFactory>().InTransientScope();
             // One binding serves both notifier interfaces. Being transient, each resolve gets its
             // own broker-registered instance.

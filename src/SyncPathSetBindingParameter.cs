@@ -10,7 +10,7 @@ namespace Melrotra.Sync
     public class SyncPathSetBindingParameter : Parameter
     {
         public SyncPathSetBindingParameter(ILocation location)
-            : base("SyncPathSetBindingParameter", null, false)
+            : base("SyncPathSetBindingParameter", (object)null, false)
         {
             this.Location = location;
         }

@@ -60,9 +60,9 @@ namespace Melrotra.Sync
 
             // Blocks until one of the handlers below, or the error path in DoWork, signals whether
             // the dialog is needed.
-            MainThreadEvent mainThreadEvent = this.mainThreadSynchronizer.WaitAndReturnWhetherToShowDialog();
+            ShowDialog showDialog = this.mainThreadSynchronizer.WaitAndReturnWhetherToShowDialog();
 
-            if (mainThreadEvent == MainThreadEvent.SynchronizationNeeded)
+            if (showDialog == ShowDialog.Show)
             {
                 statusDialogViewModel.ShowDialog();
             }

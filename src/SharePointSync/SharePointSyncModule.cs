@@ -40,6 +40,14 @@ namespace Melrotra.Sync.SharePointSync
                 .Named(RootConnectorConnectionAuthenticationType.UserSecurity.ToString());
             this.Bind<IVersionProvider>().To<DefaultNetworkCredentialVersionProvider>().InTransientScope()
                 .Named(RootConnectorConnectionAuthenticationType.Windows.ToString());
+            // Network, the fallback for a type without its own services, uses the stored user name
+            // and password like ApplicationSecurity.
+            this.Bind<IDownloaderService>().To<NetworkCredentialDownloader>().InTransientScope()
+                .Named(RootConnectorConnectionAuthenticationType.Network.ToString());
+            this.Bind<IListProvider>().To<NetworkCredentialListProvider>().InTransientScope()
+                .Named(RootConnectorConnectionAuthenticationType.Network.ToString());
+            this.Bind<IVersionProvider>().To<NetworkCredentialVersionProvider>().InTransientScope()
+                .Named(RootConnectorConnectionAuthenticationType.Network.ToString());
 
             // Transient scope gives each resolution its own instance, so no authenticated object
             // is shared between resolutions.

@@ -38,7 +38,8 @@ namespace Melrotra.Sync.SharePointSync.SyncPathSets
 
         private static bool ListItemIsFileOrFolder(ISharePointListItem listItem)
         {
-            return listItem.FileSystemObjectType != FileOrFolderType.Web;
+            return listItem.FileSystemObjectType == FileOrFolderType.File
+                || listItem.FileSystemObjectType == FileOrFolderType.Folder;
         }
 
         private void CreateInstructionsForLocalFileSystemEntriesAndRemoteSharePointListItemsDifferences(ISynchronizationInstructionProvider synchronizationInstructionProvider,
@@ -50,7 +51,7 @@ namespace Melrotra.Sync.SharePointSync.SyncPathSets
                 var destinationAbsoluteFilePath = GetDestinationAbsoluteFilePath(listItem);
 
                 // Every list item claims its local file, including items that DoesInclude later
-                // skips and Web items, so those files are never deleted. When nothing matches,
+                // skips and Web or Unknown items, so those files are never deleted. When nothing matches,
                 // nothing is removed. Two local paths that differ only in case make
                 // SingleOrDefault throw.
                 fileSystemEntries.Remove(
@@ -88,8 +89,8 @@ namespace Melrotra.Sync.SharePointSync.SyncPathSets
         }
         private bool ItemHasToBeSynced(ISharePointListItem listItem)
         {
-            // A download is queued when sync is forced or the timestamps differ, and never for Web
-            // items.
+            // A download is queued when sync is forced or the timestamps differ, and only for files
+            // and folders.
             return (this.SyncIsForced || this.ListItemHasChanged(listItem)) && ListItemIsFileOrFolder(listItem);
         }
 

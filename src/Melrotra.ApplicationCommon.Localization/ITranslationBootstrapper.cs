@@ -1,0 +1,10 @@
+namespace Melrotra.ApplicationCommon.Localization
+{
+    /// <summary>
+    /// Loads the translations of the current user interface culture.
+    /// </summary>
+    public interface ITranslationBootstrapper
+    {
+        void LoadLocalization();
+    }
+}

@@ -1,0 +1,12 @@
+namespace Melrotra.Common
+{
+    using Ninject.Modules;
+
+    public class FileDialogModule : NinjectModule
+    {
+        public override void Load()
+        {
+            this.Bind<IMessageBoxProvider>().To<MessageBoxProvider>().InTransientScope();
+        }
+    }
+}

@@ -1,0 +1,24 @@
+namespace Melrotra.Common
+{
+    using System.Xml.Linq;
+
+    public class XmlDocumentFromFileSystemHandler : IXmlDocumentFromFileSystemHandler
+    {
+        private readonly IFileSystemHandler fileSystemHandler;
+
+        public XmlDocumentFromFileSystemHandler(IFileSystemHandler fileSystemHandler)
+        {
+            this.fileSystemHandler = fileSystemHandler;
+        }
+
+        public XDocument Load(string path)
+        {
+            if (string.IsNullOrEmpty(path) || !this.fileSystemHandler.FileExists(path))
+            {
+                return null;
+            }
+
+            return XDocument.Load(this.fileSystemHandler.PathCombine(path, string.Empty));
+        }
+    }
+}

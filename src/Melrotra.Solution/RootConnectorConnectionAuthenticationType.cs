@@ -1,0 +1,13 @@
+namespace Melrotra.Solution
+{
+    /// <summary>
+    /// How a root connector signs in to its site.
+    /// </summary>
+    public enum RootConnectorConnectionAuthenticationType
+    {
+        ApplicationSecurity,
+        UserSecurity,
+        Windows,
+        Network
+    }
+}
