@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests share the program's settings, its static translations and the event broker's topics.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
