@@ -12,7 +12,7 @@ namespace Melrotra.Common
     {
         private static readonly object FileLock = new object();
 
-        public static string LogFilePath
+        private static string LogFilePath
         {
             get { return Path.Combine(Path.GetTempPath(), "melrotra", "Sync.log"); }
         }

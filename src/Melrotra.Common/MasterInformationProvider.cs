@@ -1,6 +1,5 @@
 namespace Melrotra.Common
 {
-    using System.Configuration;
     using System.Xml.Linq;
     using System.Xml.XPath;
 
@@ -29,7 +28,7 @@ namespace Melrotra.Common
         private XElement SelectFromUserProperties(string xpath)
         {
             var userProperties = this.xmlDocumentFromFileSystemHandler.Load(
-                ConfigurationManager.AppSettings["UserPropertiesLocation"]);
+                ApplicationSettings.Get("UserPropertiesLocation"));
             return userProperties == null ? null : userProperties.XPathSelectElement(xpath);
         }
     }

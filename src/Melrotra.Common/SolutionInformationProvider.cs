@@ -1,7 +1,5 @@
 namespace Melrotra.Common
 {
-    using System.Configuration;
-
     /// <summary>
     /// Reads the PrimarySolutionLocation setting on every call.
     /// </summary>
@@ -9,7 +7,7 @@ namespace Melrotra.Common
     {
         public string GetPrimarySolutionLocation()
         {
-            return ConfigurationManager.AppSettings["PrimarySolutionLocation"];
+            return ApplicationSettings.Get("PrimarySolutionLocation");
         }
     }
 }
