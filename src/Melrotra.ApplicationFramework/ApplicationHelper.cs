@@ -9,6 +9,7 @@ namespace Melrotra.ApplicationFramework
     /// </summary>
     public static class ApplicationHelper
     {
+        // Held so that the mutex lives, and stays owned, as long as the process.
         private static Mutex singleInstanceMutex;
 
         /// <summary>

@@ -18,6 +18,7 @@ namespace Melrotra.Common
                 return null;
             }
 
+            // PathCombine turns a path's '\' into the platform's separator.
             return XDocument.Load(this.fileSystemHandler.PathCombine(path, string.Empty));
         }
     }

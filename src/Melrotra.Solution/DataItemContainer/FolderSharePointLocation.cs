@@ -5,16 +5,5 @@ namespace Melrotra.Solution.DataItemContainer
     /// </summary>
     public class FolderSharePointLocation : SharePointLocation
     {
-        public FolderSharePointLocation(
-            string siteUrl,
-            string sharePointList,
-            string pathFromDataItemLocation,
-            string username,
-            string password,
-            bool syncMajorVersionsOnly,
-            RootConnectorConnectionAuthenticationType authenticationType)
-            : base(siteUrl, sharePointList, pathFromDataItemLocation, username, password, syncMajorVersionsOnly, authenticationType)
-        {
-        }
     }
 }

@@ -13,24 +13,21 @@ namespace Melrotra.Solution.DataItemContainer.RootConnector
 
         public ILocation GetLocation(XElement connector, string subPath, string filename)
         {
-            var path = (subPath ?? string.Empty) + (string.IsNullOrEmpty(filename) ? string.Empty : "/" + filename);
             RootConnectorConnectionAuthenticationType authenticationType;
             if (!Enum.TryParse((string)connector.Attribute("AuthenticationType"), out authenticationType))
             {
                 authenticationType = RootConnectorConnectionAuthenticationType.Network;
             }
 
-            var siteUrl = (string)connector.Attribute("SiteUrl");
-            var list = (string)connector.Attribute("List");
-            var username = (string)connector.Attribute("Username");
-            var password = (string)connector.Attribute("Password");
-            var syncMajorVersionsOnly = (string)connector.Attribute("SyncMajorVersionsOnly") == "true";
-            if (string.IsNullOrEmpty(filename))
-            {
-                return new FolderSharePointLocation(siteUrl, list, path, username, password, syncMajorVersionsOnly, authenticationType);
-            }
-
-            return new FileSharePointLocation(siteUrl, list, path, username, password, syncMajorVersionsOnly, authenticationType);
+            var location = string.IsNullOrEmpty(filename) ? new FolderSharePointLocation() : (SharePointLocation)new FileSharePointLocation();
+            location.PathFromDataItemLocation = (subPath ?? string.Empty) + (string.IsNullOrEmpty(filename) ? string.Empty : "/" + filename);
+            location.SiteUrl = (string)connector.Attribute("SiteUrl");
+            location.SharePointList = (string)connector.Attribute("List");
+            location.Username = (string)connector.Attribute("Username");
+            location.Password = (string)connector.Attribute("Password");
+            location.SyncMajorVersionsOnly = (string)connector.Attribute("SyncMajorVersionsOnly") == "true";
+            location.AuthenticationType = authenticationType;
+            return location;
         }
     }
 }
