@@ -7,8 +7,8 @@ namespace Melrotra.Sync
     using Ninject.Modules;
 
     using Melrotra.Common;
-    using Melrotra.Solution.DataItemContainer;
     using Melrotra.CustomDialog.StatusDialog;
+    using Melrotra.Solution.DataItemContainer;
     using Melrotra.Sync.Progress;
     using Melrotra.Sync.SolutionTransporters;
 

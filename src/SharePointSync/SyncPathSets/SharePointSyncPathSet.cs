@@ -51,8 +51,8 @@ namespace Melrotra.Sync.SharePointSync.SyncPathSets
                 var destinationAbsoluteFilePath = GetDestinationAbsoluteFilePath(listItem);
 
                 // Every list item claims its local file, including items that DoesInclude later
-                // skips and Web or Unknown items, so those files are never deleted. When nothing matches,
-                // nothing is removed. Two local paths that differ only in case make
+                // skips and Web or Unknown items, so those files are never deleted. When nothing
+                // matches, nothing is removed. Two local paths that differ only in case make
                 // SingleOrDefault throw.
                 fileSystemEntries.Remove(
                     fileSystemEntries.Where(e => e.AbsolutePath.EqualsIgnoringCaseCultureInvariant(destinationAbsoluteFilePath))
