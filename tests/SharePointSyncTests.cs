@@ -127,11 +127,14 @@ namespace Melrotra.Sync.Tests
                 Put(folder, "site/Docs/Files/b.txt", "b unversioned", T1);
                 Put(folder, "site/_vti_history/1/Docs/Files/c.txt", "c 0.1", T0);
                 Put(folder, "site/Docs/Files/c.txt", "c 0.2", T1);
+                Put(folder, "site/_vti_history/512/Docs/Files/Sub/d.txt", "d 1.0", T0);
+                Put(folder, "site/Docs/Files/Sub/d.txt", "d 1.1", T1);
 
                 Sync();
 
                 AssertFile(folder, "local/Files/a.txt", "a 2.0", T1);
                 AssertFile(folder, "local/Files/b.txt", "b unversioned", T1);
+                AssertFile(folder, "local/Files/Sub/d.txt", "d 1.0", T1);
                 Assert.False(File.Exists(folder.Path("local/Files/c.txt")));
             });
         }

@@ -56,7 +56,7 @@ namespace Melrotra.Sync.Tests
         }
 
         [Fact]
-        public void WithoutMasterLocationThePrimarySolutionIsCopiedElseAcquisitionFails()
+        public void WithoutMasterLocationThePrimarySolutionIsCopied()
         {
             using (var folder = new TestFolder())
             {
@@ -69,11 +69,6 @@ namespace Melrotra.Sync.Tests
                 Assert.Contains("<Version>3</Version>", File.ReadAllText(temporary));
                 acquirer.DeleteTemporarySolutionFile();
                 Assert.False(File.Exists(temporary));
-
-                File.Delete(folder.PrimarySolution);
-                var exception = Assert.Throws<SyncException>(
-                    () => TestKernel.Create().Get<ISyncSolutionFileAcquirer>().AcquireSolutionFileUsedForSync());
-                Assert.Equal(SyncSolutionFileAcquirer.CannotDetermineStrategyToAcquireSolutionFileExceptionMessage, exception.Message);
             }
         }
 

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using Melrotra.ApplicationFramework;
 using Ninject;
@@ -80,13 +81,16 @@ namespace Melrotra.Sync.Tests
         {
             using (new TestFolder())
             {
+                var logFile = new FileInfo(Path.Combine(Path.GetTempPath(), "melrotra", "Sync.log"));
+                var logLength = logFile.Exists ? logFile.Length : 0;
                 var run = new DialogRun();
 
                 Assert.Equal(SyncStatus.Error, run.Run(SyncType.CheckVersion));
 
                 Assert.Equal(1, run.Shown);
                 Assert.Equal(100, run.Progress.Last());
-                var log = File.ReadAllLines(Path.Combine(Path.GetTempPath(), "melrotra", "Sync.log"));
+                var bytes = File.ReadAllBytes(logFile.FullName);
+                var log = Encoding.UTF8.GetString(bytes, (int)logLength, bytes.Length - (int)logLength).Split('\n');
                 Assert.Contains(log, line => line.Contains("WARN Sync Operation: Synchronization completed with exception.")
                     && line.Contains(SyncSolutionFileAcquirer.CannotDetermineStrategyToAcquireSolutionFileExceptionMessage));
             }
@@ -111,8 +115,7 @@ namespace Melrotra.Sync.Tests
         [Fact]
         public void SecondInstanceFindsTheFirstRunning()
         {
-            ApplicationHelper.CheckApplicationAlreadyRunning(false, "");
-
+            Assert.False(ApplicationHelper.CheckApplicationAlreadyRunning(false, ""));
             Assert.True(ApplicationHelper.CheckApplicationAlreadyRunning(false, ""));
         }
 

@@ -5,7 +5,7 @@ namespace Melrotra.Common
 
     /// <summary>
     /// Posts to the context it was created with, without waiting: the user interface thread may be
-    /// blocked waiting for the poster. Without a context the thread pool runs the action.
+    /// blocked waiting for the poster.
     /// </summary>
     public class UserInterfaceThreadSynchronizer : IUserInterfaceThreadSynchronizer
     {
@@ -13,7 +13,7 @@ namespace Melrotra.Common
 
         public UserInterfaceThreadSynchronizer(SynchronizationContext synchronizationContext)
         {
-            this.synchronizationContext = synchronizationContext ?? new SynchronizationContext();
+            this.synchronizationContext = synchronizationContext;
         }
 
         public void Post(Action action)

@@ -12,11 +12,8 @@ namespace Melrotra.Localization
 
         public static string CreateText(string key, string defaultText)
         {
-            lock (Translations)
-            {
-                string text;
-                return Translations.TryGetValue(key, out text) ? text : defaultText;
-            }
+            string text;
+            return Translations.TryGetValue(key, out text) ? text : defaultText;
         }
 
         /// <summary>
@@ -24,13 +21,10 @@ namespace Melrotra.Localization
         /// </summary>
         public static void LoadTranslations(IDictionary<string, string> translations)
         {
-            lock (Translations)
+            Translations.Clear();
+            foreach (var translation in translations)
             {
-                Translations.Clear();
-                foreach (var translation in translations)
-                {
-                    Translations[translation.Key] = translation.Value;
-                }
+                Translations[translation.Key] = translation.Value;
             }
         }
     }

@@ -8,8 +8,6 @@ namespace Melrotra.Sync.com.melrotra.sharePoint2010Authentication
     [XmlType(Namespace = "http://schemas.microsoft.com/sharepoint/soap/")]
     public class LoginResult
     {
-        public string CookieName { get; set; }
-
         public LoginErrorCode ErrorCode { get; set; }
     }
 }

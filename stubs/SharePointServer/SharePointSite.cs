@@ -86,7 +86,6 @@ namespace SharePointServer
                     call = XDocument.Parse(body).Descendants(Env + "Body").Elements().First();
                     op = (request.Headers["SOAPAction"] ?? "").Trim('"');
                     op = op.Substring(op.LastIndexOf('/') + 1);
-                    if (op == "") op = call.Name.LocalName;
                 }
 
                 if (!(service == "authentication.asmx" && op == "Login") && !Allowed(request))
@@ -132,7 +131,7 @@ namespace SharePointServer
                     var token = Guid.NewGuid().ToString("N");
                     sessions[token] = user;
                     response.AppendCookie(new Cookie("FedAuth", token, "/"));
-                    return new[] { new XElement(Sp + "CookieName", "FedAuth"), new XElement(Sp + "ErrorCode", error) };
+                    return new XElement(Sp + "ErrorCode", error);
                 default:
                     throw new InvalidOperationException("Unknown operation " + call);
             }
@@ -167,6 +166,7 @@ namespace SharePointServer
         XElement Versions(string fileName, string site)
         {
             var name = fileName.TrimStart('/');
+            if (Directory.Exists(Local(name) ?? "")) return new XElement(Sp + "results", new XElement(Sp + "versioning", new XAttribute("enabled", 0)));
             if (!File.Exists(Local(name) ?? "")) throw new FileNotFoundException("File not found: " + fileName);
             var history = Local("_vti_history");
             var numbers = (Directory.Exists(history) ? Directory.GetDirectories(history) : new string[0])
