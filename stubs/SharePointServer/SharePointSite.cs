@@ -166,8 +166,8 @@ namespace SharePointServer
         XElement Versions(string fileName, string site)
         {
             var name = fileName.TrimStart('/');
-            if (Directory.Exists(Local(name) ?? "")) return new XElement(Sp + "results", new XElement(Sp + "versioning", new XAttribute("enabled", 0)));
-            if (!File.Exists(Local(name) ?? "")) throw new FileNotFoundException("File not found: " + fileName);
+            var local = Local(name) ?? "";
+            if (!File.Exists(local) && !Directory.Exists(local)) throw new FileNotFoundException("File not found: " + fileName);
             var history = Local("_vti_history");
             var numbers = (Directory.Exists(history) ? Directory.GetDirectories(history) : new string[0])
                 .Select(d => int.TryParse(Path.GetFileName(d), out var n) && File.Exists(Local("_vti_history/" + n + "/" + name) ?? "") ? n : -1)
