@@ -27,8 +27,8 @@ namespace Melrotra.Sync
                 return CutFolders(maxNumberOfCharacters, minLength, parts);
             }
 
-            // When even the shortest form does not fit, the start of the last segment is dropped.
-            // The offset of 6 accounts for the four-character "\..." joiner.
+            // When even the shortest form does not fit, the start of the last segment is dropped so
+            // that the first segment, the four-character "\..." joiner and the rest fill the limit.
             return CutFilename(maxNumberOfCharacters, parts);
         }
 
@@ -41,7 +41,7 @@ namespace Melrotra.Sync
 
         private static string CutFilename(int maxNumberOfCharacters, string[] parts)
         {
-            return parts.First() + "\\..." + parts.Last().Substring(parts.Last().Length - maxNumberOfCharacters + 6);
+            return parts.First() + "\\..." + parts.Last().Substring(parts.Last().Length - System.Math.Max(0, maxNumberOfCharacters - parts.First().Length - 4));
         }
 
         private static string CutFolders(int maxNumberOfCharacters, int minLength, string[] parts)

@@ -82,7 +82,7 @@ namespace Melrotra.Sync
                 }
                 else
                 {
-                    this.MoveTemporarySolutionFileToPrimarySolution(string.Empty);
+                    this.MoveTemporarySolutionFileToPrimarySolution(this.temporarySolutionFilePath);
                 }
             }
             finally

@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Xml.Linq;
+using Melrotra.Solution;
+using Melrotra.Solution.DataItemContainer;
+using Melrotra.Sync.SharePointSync;
 using Ninject;
 using SharePointServer;
 using Xunit;
@@ -25,7 +30,7 @@ namespace Melrotra.Sync.Tests
             WithSite((folder, url) =>
             {
                 var master = PrepareSolutions(folder, url, Item("Templates", "/Templates", folder.Path("local/Templates"))
-                    + Item("Logo", "/Images", folder.Path("local/logo.png"), "logo.png"));
+                    + Item("Logo", "/Images", folder.Path("local") + "\\logo.png", "logo.png"));
                 foreach (var name in new[] { "new", "changed", "same" }) Put(folder, "site/Docs/Templates/" + name + ".txt", "site " + name, T1);
                 Put(folder, "site/Docs/Templates/Sub/deep.txt", "site Sub/deep", T1);
                 Put(folder, "site/Docs/Templates/Sub", null, T2);
@@ -152,6 +157,10 @@ namespace Melrotra.Sync.Tests
 
                 foreach (var name in names) AssertFile(folder, "local/Files/" + name + ".txt", name, T1);
                 AssertFile(folder, "local/last.txt", "e", T1);
+                var kernel = TestKernel.Create();
+                kernel.Get<ISolutionXmlFile>().File = XDocument.Load(folder.PrimarySolution);
+                var last = kernel.Get<ISyncItemsReader>().GetSyncItems().Single(item => item.DestinationPath == folder.Path("local/last.txt"));
+                Assert.Equal(new[] { "/Docs/Files/e.txt" }, kernel.Get<ISharePointLists>().GetListItems((ISharePointLocation)last.SourceLocation).Select(item => item.FileReference));
             }, pageSize: 2);
         }
 

@@ -35,7 +35,7 @@ namespace Melrotra.Sync.SharePointSync
 
         private static string GetUrlRoot(Uri absoluteUrl)
         {
-            return absoluteUrl.AbsoluteUri.Substring(0, absoluteUrl.AbsoluteUri.Length - absoluteUrl.AbsolutePath.Length);
+            return absoluteUrl.GetLeftPart(UriPartial.Authority);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Melrotra.Sync.SharePointSync
 			}
 
 			// An empty position means the first page; the loop ends when the response has no
-			// ListItemCollectionPositionNext attribute.
+			// ListItemCollectionPositionNext attribute, or when a file location has found its file.
 			var listItemCollectionPositionNext = string.Empty;
 			do
 			{
@@ -58,7 +58,7 @@ namespace Melrotra.Sync.SharePointSync
 				resultList.AddRange(this.GetListItemsFromXmlListItems(response, location));
 				listItemCollectionPositionNext = GetListItemCollectionPositionNext(response);
 			}
-			while (listItemCollectionPositionNext != null);
+			while (listItemCollectionPositionNext != null && !(location is FileSharePointLocation && resultList.Count > 0));
 
 			return resultList;
 		}
@@ -197,9 +197,9 @@ namespace Melrotra.Sync.SharePointSync
 
 				if (sharePointListItem != null)
 				{
-					// A file location still queries its whole parent folder, so every row is kept
-					// until the row whose path matches the requested URL; once it is found the
-					// page stops being read.
+					// A file location still queries its whole parent folder, so only the row whose
+					// path matches the requested URL is kept; once it is found the page stops
+					// being read.
 					if (location is FileSharePointLocation && 
 						AddPrefixSlashIfNotExisting(RemoveSharpPrefix(responseListReader[OwsFileRefName])) == location.AbsoluteUrl.LocalPath)
 					{
@@ -209,7 +209,10 @@ namespace Melrotra.Sync.SharePointSync
 						break;
 					}
 					
-					resultList.Add(sharePointListItem);
+					if (!(location is FileSharePointLocation))
+					{
+						resultList.Add(sharePointListItem);
+					}
 				}
 			}
 
