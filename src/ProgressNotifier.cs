@@ -53,13 +53,13 @@ namespace Melrotra.Sync
             this.logger = logger;
         }
 
-        [EventPublication("topic://SyncProgressChanged")]
+        [EventPublication(SyncModule.SyncProgressChanged)]
         public event System.EventHandler<SyncStatusChangedEventArgs> SyncStatusChanged = delegate { };
 
-        [EventPublication("topic://SynchronizationNeeded")]
+        [EventPublication(SyncModule.SynchronizationNeeded)]
         public event System.EventHandler SynchronizationNeeded = delegate { };
 
-        [EventPublication("topic://SynchronizationNotNeeded")]
+        [EventPublication(SyncModule.SynchronizationNotNeeded)]
         public event System.EventHandler SynchronizationNotNeeded = delegate { };
 
         public void NotifySynchronizationStart()

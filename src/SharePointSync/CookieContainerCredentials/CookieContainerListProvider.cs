@@ -26,7 +26,7 @@ namespace Melrotra.Sync.SharePointSync.CookieContainerCredentials
 
             var listsWebService = new Lists
                        {
-                           Url = location.SiteUrl + "/_vti_bin/lists.asmx",
+                           Url = location.SiteUrl + SharePointConstants.ListsPath,
                            CookieContainer = authentication.CookieContainer
                        };
             return listsWebService;

@@ -26,7 +26,7 @@ namespace Melrotra.Sync.SharePointSync.CookieContainerCredentials
 
             var versionsWebService = new Versions
                        {
-                           Url = location.SiteUrl + "/_vti_bin/versions.asmx",
+                           Url = location.SiteUrl + SharePointConstants.VersionsPath,
                            CookieContainer = authentication.CookieContainer
                        };
             return versionsWebService;

@@ -14,7 +14,7 @@ namespace Melrotra.Sync.SharePointSync.DefaultNetworkCredentials
         {
             var listsWebService = new Lists
                        {
-                           Url = location.SiteUrl + "/_vti_bin/lists.asmx",
+                           Url = location.SiteUrl + SharePointConstants.ListsPath,
                            Credentials = CredentialCache.DefaultCredentials
                        };
             return listsWebService;

@@ -14,7 +14,7 @@ namespace Melrotra.Sync.SharePointSync.DefaultNetworkCredentials
         {
             var versionsWebService = new Versions
                        {
-                           Url = location.SiteUrl + "/_vti_bin/versions.asmx",
+                           Url = location.SiteUrl + SharePointConstants.VersionsPath,
                            Credentials = CredentialCache.DefaultCredentials
                        };
             return versionsWebService;

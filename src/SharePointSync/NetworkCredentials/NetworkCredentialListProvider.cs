@@ -23,7 +23,7 @@ namespace Melrotra.Sync.SharePointSync.NetworkCredentials
 
             var listsWebService = new Lists
                        {
-                           Url = location.SiteUrl + "/_vti_bin/lists.asmx",
+                           Url = location.SiteUrl + SharePointConstants.ListsPath,
                            Credentials = credentials
                        };
             return listsWebService;

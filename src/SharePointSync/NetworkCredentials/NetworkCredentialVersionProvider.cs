@@ -24,7 +24,7 @@ namespace Melrotra.Sync.SharePointSync.NetworkCredentials
             // on SiteUrl would double the slash.
             var versionsWebService = new Versions
                        {
-                           Url = location.SiteUrl + "/_vti_bin/versions.asmx",
+                           Url = location.SiteUrl + SharePointConstants.VersionsPath,
                            Credentials = credentials
                        };
             return versionsWebService;
