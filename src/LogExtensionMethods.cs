@@ -14,9 +14,7 @@ namespace Melrotra.Sync
 
         public static void LogSynchronizationCompletedSuccessfully(this ILegacyLogger logger)
         {
-            // The explicit object array is passed here, while the other methods use params; both
-            // produce the same argument list.
-            logger.Info("{0}Synchronization completed successfully.", new object[1] { SyncPrefix });
+            logger.Info("{0}Synchronization completed successfully.", SyncPrefix);
         }
 
         public static void LogSynchronizationCompletedWithException(this ILegacyLogger logger, Exception e)

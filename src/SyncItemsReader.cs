@@ -42,13 +42,13 @@ namespace Melrotra.Sync
         {
             // Selects only DataItem elements that are direct children of the root.
             var dataItemNodes =
-                solutionFile.File.XPathSelectElements(string.Format("/*/{0}", "DataItem"));
+                solutionFile.File.XPathSelectElements("/*/DataItem");
             var dataItems = new List<IDataItem>();
             foreach (var dataItemNode in dataItemNodes)
             {
                 var typeName = GetTypeNameFromDataItemNode(dataItemNode);
                 var count =
-                    dataItemNode.XPathSelectElements(string.Format("{0}/{1}/{2}", "Type", typeName, "Location"))
+                    dataItemNode.XPathSelectElements(string.Format("Type/{0}/Location", typeName))
                                 .Count();
                 // Items with no location under their type node are skipped. Because of this,
                 // MasterLocation can be read safely in GetSyncItems.

@@ -48,18 +48,14 @@ namespace Melrotra.Sync
             // Initialize parses the command line once, on first resolve. An invalid argument
             // therefore throws during resolution.
             this.Bind<ISyncParameters>().To<SyncParameters>().InSingletonScope().OnActivation(
-                parameters =>
-                {
-                    parameters.Initialize();
-                    return;
-                });
+                parameters => parameters.Initialize());
             this.Bind<ISync>().To<SolutionSynchronizer>().InTransientScope();
             // Activation actions are chained in this order: broker registration first, then
             // Initialize.
             this.Bind<IProgressWrapper>().To<ProgressWrapper>().InSingletonScope().OnActivation(
                 EventBrokerRegistrar.RegisterOnEventBrokerSynchronized<ProgressWrapper>).OnActivation(
                 progressWrapper => 
-                    progressWrapper.CastTo<ProgressWrapper>().Initialize()).OnDeactivation(
+                    progressWrapper.Initialize()).OnDeactivation(
                 EventBrokerRegistrar.UnregisterFromEventBroker<ProgressWrapper>);
             this.Bind<ISyncPathSetsFactory>().To<SyncPathSetsFactory>().InTransientScope();
 

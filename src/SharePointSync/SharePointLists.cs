@@ -163,12 +163,7 @@ namespace Melrotra.Sync.SharePointSync
 			// one wins. An empty ID is returned when the list cannot be read or is not found.
 			var listElement = XElement.Parse(listCollection.OuterXml)
 				.Elements()
-				.Where(
-					list =>
-						{
-							return list.GetAttributeValueAsString(TitleName) == listTitle;
-						})
-				.FirstOrDefault();
+				.FirstOrDefault(list => list.GetAttributeValueAsString(TitleName) == listTitle);
 			if (listElement != null)
 			{
 				return listElement.GetAttributeValueAsString("ID");
@@ -243,9 +238,7 @@ namespace Melrotra.Sync.SharePointSync
 				{
 					// The version URL is absolute; only its path is kept, so the item's download
 					// reference has the same server-relative form as FileReference.
-					var downloadUrl = new Uri(majorVersionUrl);
-					var downloadFileReference = downloadUrl.AbsolutePath;
-					return CreateSharePointListItem(reader, fileReference, downloadFileReference);
+					return CreateSharePointListItem(reader, fileReference, new Uri(majorVersionUrl).AbsolutePath);
 				}
 				
 				// Versioning is on but no result has a whole-number version, so the item is left
@@ -317,7 +310,7 @@ namespace Melrotra.Sync.SharePointSync
 
 		static string GetHighestMajorVersionFileUrl(XmlNode versionsList)
 		{
-			var highestMajorVersion = (double)-1;
+			double highestMajorVersion = -1;
 			var highestMajorVersionFileUrl = string.Empty;
 			var resultElements =
 				versionsList.ChildNodes
@@ -338,7 +331,7 @@ namespace Melrotra.Sync.SharePointSync
 			return highestMajorVersionFileUrl;
 		}
 
-		Melrotra.Common.FileOrFolderType ResolveFileOrFolderType(string fileSystemObjectType, string fileRef)
+		FileOrFolderType ResolveFileOrFolderType(string fileSystemObjectType, string fileRef)
 		{
 			switch (fileSystemObjectType)
 			{
