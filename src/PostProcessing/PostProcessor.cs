@@ -35,9 +35,8 @@ namespace Melrotra.Sync.PostProcessing
         {
             // Sorts the held list in place. List.Sort is not stable, so actions the comparer ranks
             // equal, such as two adds, run in no fixed order.
-            var sortedActions = this.actions;
-            sortedActions.Sort(this.postProcessingActionsComparer);
-            return sortedActions;
+            this.actions.Sort(this.postProcessingActionsComparer);
+            return this.actions;
         }
 
         private void ExecuteActions(IEnumerable<IPostProcessingAction> sortedActions)

@@ -52,9 +52,7 @@ namespace Melrotra.Sync.SharePointSync
             }
             catch
             {
-                var typeOfT = typeof(T);
-
-                this.logger.LogServiceForRootConnectorConnectionAuthenticationTypeNotAvailable(typeOfT, type, RootConnectorConnectionAuthenticationType.Network);
+                this.logger.LogServiceForRootConnectorConnectionAuthenticationTypeNotAvailable(typeof(T), type, RootConnectorConnectionAuthenticationType.Network);
 
                 return this.resolutionRoot.Get<T>(RootConnectorConnectionAuthenticationType.Network.ToString());
             }

@@ -24,12 +24,11 @@ namespace Melrotra.Sync.SharePointSync.CookieContainerCredentials
             if (authentication == null)
                 return null;
 
-            var listsWebService = new Lists
+            return new Lists
                        {
                            Url = location.SiteUrl + SharePointConstants.ListsPath,
                            CookieContainer = authentication.CookieContainer
                        };
-            return listsWebService;
         }
     }
 }

@@ -24,12 +24,11 @@ namespace Melrotra.Sync.SharePointSync.CookieContainerCredentials
             if (authentication == null)
                 return null;
 
-            var versionsWebService = new Versions
+            return new Versions
                        {
                            Url = location.SiteUrl + SharePointConstants.VersionsPath,
                            CookieContainer = authentication.CookieContainer
                        };
-            return versionsWebService;
         }
     }
 }

@@ -12,12 +12,11 @@ namespace Melrotra.Sync.SharePointSync.DefaultNetworkCredentials
     {
         public Lists GetSharePointList(ISharePointLocation location)
         {
-            var listsWebService = new Lists
+            return new Lists
                        {
                            Url = location.SiteUrl + SharePointConstants.ListsPath,
                            Credentials = CredentialCache.DefaultCredentials
                        };
-            return listsWebService;
         }
     }
 }

@@ -12,12 +12,11 @@ namespace Melrotra.Sync.SharePointSync.DefaultNetworkCredentials
     {
         public Versions GetSharePointVersion(ISharePointLocation location)
         {
-            var versionsWebService = new Versions
+            return new Versions
                        {
                            Url = location.SiteUrl + SharePointConstants.VersionsPath,
                            Credentials = CredentialCache.DefaultCredentials
                        };
-            return versionsWebService;
         }
     }
 }

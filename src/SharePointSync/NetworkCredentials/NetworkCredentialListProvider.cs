@@ -21,12 +21,11 @@ namespace Melrotra.Sync.SharePointSync.NetworkCredentials
         {
             var credentials = this.authentificationHelper.GetNetworkCredentialAuthentication(location.Username, location.Password);
 
-            var listsWebService = new Lists
+            return new Lists
                        {
                            Url = location.SiteUrl + SharePointConstants.ListsPath,
                            Credentials = credentials
                        };
-            return listsWebService;
         }
     }
 }

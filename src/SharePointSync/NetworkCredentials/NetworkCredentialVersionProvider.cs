@@ -22,12 +22,11 @@ namespace Melrotra.Sync.SharePointSync.NetworkCredentials
 
             // As with the lists client, the path is appended to SiteUrl as is, so a trailing slash
             // on SiteUrl would double the slash.
-            var versionsWebService = new Versions
+            return new Versions
                        {
                            Url = location.SiteUrl + SharePointConstants.VersionsPath,
                            Credentials = credentials
                        };
-            return versionsWebService;
         }
     }
 }

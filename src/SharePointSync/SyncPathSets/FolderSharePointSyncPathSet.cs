@@ -77,8 +77,7 @@ namespace Melrotra.Sync.SharePointSync.SyncPathSets
 
         private static string CropUriFilePath(ISharePointLocation sourceLocation, string uriFilePath)
         {
-            uriFilePath = uriFilePath.Substring(sourceLocation.AbsoluteUrl.LocalPath.Length);
-            return uriFilePath;
+            return uriFilePath.Substring(sourceLocation.AbsoluteUrl.LocalPath.Length);
         }
 
         private void AddSubDirectoriesToQueue(Queue<String> directories, string directoryPath)
